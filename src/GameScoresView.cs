@@ -75,6 +75,7 @@ public class GameScoresView : MonoBehaviour {
 
     void RaceOnFuelChangedEvent(Race race)
     {
+        fuelSlider.value = GameSystem.mapRange(0, race.car.baseCarFuel, 0, 1, race.Fuel);
     }
 
    

@@ -9,6 +9,7 @@ public class VFXButtonClick : MonoBehaviour
 	{
         if (press)
         {
+            effect.Play();
         }
 	}
 }

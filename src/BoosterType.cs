@@ -1,0 +1,1 @@
+public enum BoosterType { Scores, Money }

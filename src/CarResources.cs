@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CarResources : MonoBehaviour
+{
+    public CarVisuals carVisuals;
+}

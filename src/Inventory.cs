@@ -1,0 +1,5 @@
+public class Inventory
+{
+    public CarBuyableItem CurrentCar;
+    public int Gold;
+}

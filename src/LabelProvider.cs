@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class LabelProvider : MonoBehaviour
+{
+    public UILabel label;
+    public Animation anim;
+}

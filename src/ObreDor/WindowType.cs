@@ -1,0 +1,4 @@
+namespace ObreDor
+{
+    public enum WindowType { FinishGameWindow, LevelUpWindow }
+}

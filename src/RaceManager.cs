@@ -1,0 +1,17 @@
+public class RaceManager
+{
+    public Race CurrentRace { get; private set; }
+
+    public Race StartRace()
+    {
+        Race.raceCombos = new RaceCombos();
+        CurrentRace = new Race(DataModel.Inventory.CurrentCar);
+        return CurrentRace;
+    }
+
+    public void AbortRace()
+    {
+        // The race stays current, so the finish screen still reads it.
+        CurrentRace.Status = RaceState.Aborted;
+    }
+}

@@ -1,0 +1,1 @@
+public enum RaceState { Running, Finished, Killed, Aborted }

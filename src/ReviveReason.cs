@@ -1,0 +1,1 @@
+public enum ReviveReason { Video, Gold }

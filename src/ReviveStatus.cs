@@ -1,0 +1,1 @@
+public enum ReviveStatus { Ok, AllUsed, NotEnoughGold }

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class RoadTile : MonoBehaviour
+{
+    public Transform endPoint;
+}
