@@ -61,7 +61,7 @@ bool Run(string[] words)
         case "crash": game.GameOver(); break;
         case "revive":
             // The revive button: it waits for the continue only when the race allows the revive.
-            var reason = (ReviveReason)Enum.Parse(typeof(ReviveReason), words[1], true);
+            ReviveReason reason = words[1] == "video" ? ReviveReason.Video : words[1] == "gold" ? ReviveReason.Gold : throw new FormatException();
             ReviveStatus status = DataModel.RaceManager.CurrentRace.CanRevive(reason);
             if (status == ReviveStatus.Ok)
             {

@@ -56,13 +56,13 @@ public class Scene
 
     static T Part<T>(Transform parent, string name) where T : Component, new() => Child(name, parent).AddComponent<T>();
 
-    // A panel that slides between two markers, starting hidden.
-    static Showable Panel(string name, Transform parent, float y)
+    // A panel that slides between two markers.
+    static Showable Panel(string name, Transform parent, float y, bool shown = false)
     {
-        var panel = Child(name, parent, new Vector3(0, -10, 0)).AddComponent<Showable>();
+        var panel = Child(name, parent, new Vector3(0, shown ? y : -10, 0)).AddComponent<Showable>();
         panel.showGO = Child(name + "Shown", parent, new Vector3(0, y, 0));
         panel.hideGO = Child(name + "Hidden", parent, new Vector3(0, -10, 0));
-        panel.showed = false;
+        panel.showed = shown;
         return panel;
     }
 
@@ -165,7 +165,7 @@ public class Scene
         testShow = Root("Menu").AddComponent<TestShow>();
         testShow.showables = new[] { Panel("Shop", testShow.transform, 0) };
         testShow.hidables = new[] { Panel("Garage", testShow.transform, 1) };
-        Part<BuyButton>(testShow.transform, "BuyButton").root = Panel("BuyPanel", testShow.transform, 2);
+        Part<BuyButton>(testShow.transform, "BuyButton").root = Panel("BuyPanel", testShow.transform, 2, true);
 
         scrollView = Root("ScrollView").AddComponent<ScrollViewLoader>();
         scrollView.content = Child("Content", scrollView.transform).transform;

@@ -40,7 +40,7 @@ public class ExampleTests
     {
         string start = Play("")[0];
         Shows(start, "song Gameplay Drive", "car: Coupe at (0.00, 0.80, 0.00) facing (0.00, 0.00, 1.00), RedPaint, layer 8",
-            "lights: BackReflectionFlares on, BackFlares on, LightPoint on, LightBeam on", "fuel 1.00 | health 1.00");
+            "lights: BackReflectionFlares on, BackFlares on, LightPoint on, LightBeam on", "following Coupe", "fuel 1.00 | health 1.00");
     }
 
     [Fact]
@@ -97,7 +97,8 @@ public class ExampleTests
     public void ACrashOpensTheRevivePanelsInSlowMotion()
     {
         string[] step = Play("drive 1 1;crash;drive 0 2");
-        Shows(step[2], "sound car_crash volume 1 pitch 1", "glass: 1.00", "revive panels: ReviveVideo shown");
+        Shows(step[2], "sound car_crash volume 1 pitch 1", "analytics Crash 1", "following nothing", "glass: 1.00",
+            "revive panels: ReviveVideo shown");
         Shows(step[3], "time 0.00");
     }
 
@@ -169,7 +170,7 @@ public class ExampleTests
     public void PanelsSlideInAndOutAndHidingAlsoHidesTheBuyPanel()
     {
         string[] step = Play("show;drive 0 1;hide;drive 0 1");
-        Shows(step[2], "menu: showing: Shop shown at y 0.00, Garage hidden at y -10.00, BuyPanel hidden at y -10.00");
+        Shows(step[2], "menu: showing: Shop shown at y 0.00, Garage hidden at y -10.00, BuyPanel shown at y 2.00");
         Shows(step[4], "menu: not showing: Shop hidden at y -10.00, Garage shown at y 1.00, BuyPanel hidden at y -10.00");
     }
 
