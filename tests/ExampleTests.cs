@@ -130,6 +130,7 @@ public class ExampleTests
         string finish = step[4];
         Shows(finish, "banner hidden", "revive panels: ReviveVideo off, hidden", "windows: FinishGameWindow, LevelUpWindow", "| Aborted",
             "finish window: alpha 1.00", "row 0: Distance | 0.29 | 14", "row 1: Time on speed | 0.24 | 23", "row 4: Prestige | +10% | \n", "gold 37,");
+        Assert.DoesNotContain("ad shown", finish);
         int points = Number(step[3], @"points (\d+) ");
         Assert.InRange(Number(finish, @"alpha 1.00, points (\d+)"), (int)(points * 1.1), (int)((points + 1) * 1.1));
         Shows(finish, "parse updateWeeklyResult userId=player, result=" + Number(finish, @"alpha 1.00, points (\d+)"));
