@@ -2,11 +2,10 @@ public class RaceManager
 {
     public Race CurrentRace { get; private set; }
 
-    public Race StartRace()
+    public void StartRace()
     {
         Race.raceCombos = new RaceCombos();
         CurrentRace = new Race(DataModel.Inventory.CurrentCar);
-        return CurrentRace;
     }
 
     public void AbortRace()

@@ -30,7 +30,7 @@ namespace UnityEngine
 
         public static void Destroy(Object obj)
         {
-            GameObject go = (obj as GameObject) ?? ((Component)obj).gameObject;
+            var go = (GameObject)obj;
             foreach (Transform child in go.transform.children.ToList()) Destroy(child.gameObject);
             go.SetActive(false);
             foreach (Component component in go.components.Where(c => c.awoken)) component.Send("OnDestroy");
