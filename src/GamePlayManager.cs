@@ -323,8 +323,8 @@ public class GamePlayManager : MonoBehaviour
 
     void ActivateSloMo(bool val)
     {
-        // A repeated request in the same direction is ignored.
-        if (val == sloMoActive) return;
+        // A slow-down requested while a tween drives the time scale is ignored.
+        if (val && sloMoActive) return;
         // Set true in both directions. The flag means a tween is driving the time scale, and
         // completeTween clears it.
         sloMoActive = true;

@@ -5,11 +5,11 @@ public class PauseManager
     private static float prevTimeScaleValue = 1f;
     public static void setPause(bool val, bool forceOne = false)
     {
+        // Saves the scale in effect on the first pause, so unpausing restores slow motion if it was running.
+        if (val && !paused) prevTimeScaleValue = Time.timeScale;
         paused = val;
         if (val)
         {
-            // Saves the scale in effect, so unpausing restores slow motion if it was running.
-            prevTimeScaleValue = Time.timeScale;
             Time.timeScale = 0;
 
         }

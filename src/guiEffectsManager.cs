@@ -19,6 +19,11 @@ public class guiEffectsManager : MonoBehaviour
         DataModel.RaceManager.CurrentRace.NearMissMoneyChangedEvent += ShowCash;
     }
 
+    void OnDestroy()
+    {
+        DataModel.RaceManager.CurrentRace.NearMissMoneyChangedEvent -= ShowCash;
+    }
+
     public static guiEffectsManager getInstance()
     {
         return instance;

@@ -96,10 +96,11 @@ public class ExampleTests
     [Fact]
     public void ACrashOpensTheRevivePanelsInSlowMotion()
     {
-        string[] step = Play("drive 1 1;crash;drive 0 2");
+        string[] step = Play("drive 1 1;crash;drive 0 2;pause;revive video;drive 0 1");
         Shows(step[2], "sound car_crash volume 1 pitch 1", "analytics Crash 1", "following nothing", "glass: 1.00",
             "revive panels: ReviveVideo shown");
         Shows(step[3], "time 0.00");
+        Shows(step[6], "time 1.00");
     }
 
     [Fact]
@@ -154,6 +155,10 @@ public class ExampleTests
         Shows(step[1], "time 0.00");
         Shows(step[2], "distance 0.00");
         Shows(step[3], "time 1.00");
+        PauseManager.setPause(true);
+        PauseManager.setPause(true);
+        PauseManager.setPause(false);
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]

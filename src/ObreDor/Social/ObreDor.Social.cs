@@ -7,7 +7,7 @@ namespace ObreDor.Social
 {
 	/// <summary>
 	/// Every call runs a cloud function and delivers its reply on the main thread, so callbacks may
-	/// use Unity objects.
+	/// use Unity objects. A failed call delivers null.
 	/// </summary>
 	public class ParseServer : MonoBehaviour
 	{
@@ -18,7 +18,7 @@ namespace ObreDor.Social
 			ParseCloud.CallFunctionAsync<ParseObject>("updateUser", data).OnMainThread().Then(
 				t=>
 				{
-					callback.CallCallback(t.Result);
+					callback.CallCallback(t.IsFaulted ? null : t.Result);
 				});
 		}
 
@@ -33,7 +33,7 @@ namespace ObreDor.Social
 			ParseCloud.CallFunctionAsync<ParseObject>("updateWeeklyResult", data).OnMainThread().Then(
 				t=>
 				{
-					var res = t.Result;
+					var res = t.IsFaulted ? null : t.Result;
 					callback.CallCallback(res);
 				});
 		}
@@ -52,7 +52,7 @@ namespace ObreDor.Social
 			ParseCloud.CallFunctionAsync<Dictionary<string, object>>("getUserPrizes", data).OnMainThread().Then(
 				t=>
 				{
-					var res = t.Result;
+					var res = t.IsFaulted ? null : t.Result;
 					callback.CallCallback(res);
 				} );
 		}
@@ -66,6 +66,7 @@ namespace ObreDor.Social
 			};
 			ParseCloud.CallFunctionAsync<List<object>>("getUsers", data).OnMainThread().Then(t=>
 				{
+					if (t.IsFaulted) { callback.CallCallback(null); return; }
 					var users = new List<ParseObject>();
 					foreach(var e in t.Result)
 					{
