@@ -47,7 +47,7 @@ public class ComboManager
         if (nearMissComboLevel > 0)
         {
             int nearMissComboLevelOld = nearMissComboLevel;
-            if ((object) OnNMComboBreak != null)
+            if (OnNMComboBreak != null)
             {
                 // Listeners get the level from before the reset.
                 OnNMComboBreak(nearMissComboLevelOld);
@@ -60,7 +60,7 @@ public class ComboManager
 
     private void RegisterNearMissCombos(int val)
     {
-        if ((object) OnNMComboAppear != null)
+        if (OnNMComboAppear != null)
         {
             OnNMComboAppear(val);
         }
