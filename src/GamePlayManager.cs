@@ -219,13 +219,9 @@ public class GamePlayManager : MonoBehaviour
 
     public void UseFuel(float val)
     {
-        float k = 1;
-        float fuel = currentRace.Fuel;
         // Burns |val| per second of frame time, so the sign is ignored. For example, val 2 for 0.5
         // s uses 1.
-        fuel -= Mathf.Abs(val)*1f * k * Time.deltaTime;
-
-        currentRace.Fuel = fuel;
+        currentRace.Fuel -= Mathf.Abs(val) * Time.deltaTime;
     }
 
     public void AddFuel(float val)
@@ -343,7 +339,7 @@ public class GamePlayManager : MonoBehaviour
             }
             timeTweener = null;
             // Eases back to 1 over 0.7 s after killing any pending slow-down tween.
-            HOTween.To(this, 0.7f, new TweenParms().Prop("_timeScale", 1).TimeScale(1).TimeScale(1).OnComplete(completeTween));
+            HOTween.To(this, 0.7f, new TweenParms().Prop("_timeScale", 1).TimeScale(1).OnComplete(completeTween));
         }
     }
 
