@@ -45,8 +45,8 @@ public class DoublePointsFinishGame : MonoBehaviour
 
     private void Process(GameObject go, string caption, string value)
     {
-        ScrollItemPropertyView watchScrollItemPropertyView = go.GetComponent<ScrollItemPropertyView>();
+        ScrollItemPropertyView propertyView = go.GetComponent<ScrollItemPropertyView>();
         ItemProperty itemProperty = new ItemProperty(Localization.Get(caption), value);
-        watchScrollItemPropertyView.Init(itemProperty);
+        propertyView.Init(itemProperty);
     }
 }

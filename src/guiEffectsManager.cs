@@ -32,14 +32,14 @@ public class guiEffectsManager : MonoBehaviour
     public void NearMiss(int comboValue)
     {
 
-        foreach (LabelProvider window in NearMissLabels)
+        foreach (LabelProvider labelProvider in NearMissLabels)
         {
             // If no label is free, this near miss shows no text.
-            if (window.label.alpha == 0)
+            if (labelProvider.label.alpha == 0)
             {
-                window.label.alpha = 1;
-                window.anim.Stop();
-                window.anim.Play();
+                labelProvider.label.alpha = 1;
+                labelProvider.anim.Stop();
+                labelProvider.anim.Play();
 
                 string result = "NEARMISS! ";
 
@@ -92,7 +92,7 @@ public class guiEffectsManager : MonoBehaviour
                 // NGUI colour tag. For example, combo 3 gives "NEARMISS! [fff000]x3".
                 result += "[" + color + "]x" + comboValue;
 
-                window.label.text = result;
+                labelProvider.label.text = result;
                 // Only the first free label is used.
                 return;
             }
@@ -103,18 +103,18 @@ public class guiEffectsManager : MonoBehaviour
     public void ShowCash(Race race,int val)
     {
        
-        foreach (LabelProvider window in CoinsLabels)
+        foreach (LabelProvider labelProvider in CoinsLabels)
         {
-            if (window.label.alpha == 0)
+            if (labelProvider.label.alpha == 0)
             {
-                window.label.alpha = 1;
-                window.anim.Stop();
-                window.anim.Play();
+                labelProvider.label.alpha = 1;
+                labelProvider.anim.Stop();
+                labelProvider.anim.Play();
 
                 // For example, val 50 shows "+50".
                 string result = "+"+val;
               
-                window.label.text = result;
+                labelProvider.label.text = result;
                 return;
             }
 
